@@ -42,6 +42,26 @@ namespace CommonUtils{
 			}
 		}
 		
+		/// <summary>
+		/// Deletes the directory and all it holds; a path that is not a directory is left alone.
+		/// </summary>
+		public static void DeleteDirectory(string path)
+		{
+			if (GetType(path) == TYPE.DIRECTORY)
+				DeleteFile(path);
+		}
+		/// <summary>
+		/// Counts the files (FILE) or the folders (DIRECTORY) below path, at every depth.
+		/// </summary>
+		public static int Count(string path, TYPE type)
+		{
+			if (type == TYPE.FILE)
+				return Directory.GetFiles(path, "*", SearchOption.AllDirectories).Length;
+			if (type == TYPE.DIRECTORY)
+				return Directory.GetDirectories(path, "*", SearchOption.AllDirectories).Length;
+			return 0;
+		}
+		
 		public static void CopyFile(string oldloc, string newloc)
 		{
 			if (File.Exists(newloc)) {

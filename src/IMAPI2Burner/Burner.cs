@@ -13,6 +13,10 @@ using CommonUtils;
 namespace IMAPI2Burner
 {
 	/// <summary>
+	/// What a burn source is: not set yet, an ISO image or a folder.
+	/// </summary>
+	public enum DATATYPE { BRNTYPE_UNDEF, BRNTYPE_ISO, BRNTYPE_FOLDER };
+	/// <summary>
 	/// Drive properties struct for storing selected drive's information
 	/// </summary>
 	public struct DriveProps

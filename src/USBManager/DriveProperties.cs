@@ -1,6 +1,5 @@
 using System.Management;
 using System.Security.Permissions;
-using ManagedWimgAPI;
 
 namespace USBManager {
     /// <summary>

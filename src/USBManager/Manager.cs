@@ -6,6 +6,10 @@ using System.Threading;
 
 namespace USBManager{
 	/// <summary>
+	/// The step that CreateUSB is at; IDLE when no USB job runs.
+	/// </summary>
+	public enum STATE { IDLE, CREATE_USB, PREPARE_DRIVE, COPYTO_USB, WRITE_BOOTINFO };
+	/// <summary>
 	/// Builds a bootable USB stick in three steps: it wipes and formats the selected drive, copies
 	/// the source tree onto it, then writes boot code. Status tracks the current step.
 	/// </summary>

@@ -475,7 +475,7 @@ namespace main
 			
 			//wait to get source if it's an image..Get the burner to extract the image
 			Thread.Sleep(100);
-			if (burner.SelectedTarget.Type == DATATYPE.BRNTYPE_IMAGE)
+			if (burner.SelectedTarget.Type == DATATYPE.BRNTYPE_ISO)
 			{
 				// Extraction is tracked only by whether a process whose name starts with "7z"
 				// exists. That is why the waits below come before the first check.

@@ -74,6 +74,9 @@ namespace IMAPI2.Interop {
 		event DFileSystemImage_EventHandler Update;
 	}
 
+	[UnmanagedFunctionPointer(CallingConvention.StdCall)]
+	public delegate void DFileSystemImage_EventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.BStr)] string currentFile, [In] int copiedSectors, [In] int totalSectors);
+
 	[ComImport]
 	[Guid("27354137-7F64-5B0F-8F00-5D77AFBE261E")]
 	[TypeLibType(TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
@@ -113,6 +116,9 @@ namespace IMAPI2.Interop {
 		event DiscFormat2Erase_EventHandler Update;
 	}
 
+	[UnmanagedFunctionPointer(CallingConvention.StdCall)]
+	public delegate void DiscFormat2Erase_EventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] int elapsedSeconds, [In] int estimatedTotalSeconds);
+
 	[ComEventInterface(typeof(DDiscFormat2RawCDEvents), typeof(DiscFormat2RawCD_EventProvider))]
 	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
@@ -133,6 +139,22 @@ namespace IMAPI2.Interop {
 	[UnmanagedFunctionPointer(CallingConvention.StdCall)]
 	public delegate void DiscFormat2TrackAtOnce_EventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.IDispatch)] object progress);
 
+	/// <summary>
+	/// Raised when a recorder is attached or detached; uniqueId names the recorder.
+	/// </summary>
+	[ComImport]
+	[Guid("27354131-7F64-5B0F-8F00-5D77AFBE261E")]
+	[TypeLibType(TypeLibTypeFlags.FOleAutomation | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible)]
+	public interface DDiscMaster2Events {
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(256)]
+		void NotifyDeviceAdded([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.BStr)] string uniqueId);
+
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[DispId(257)]
+		void NotifyDeviceRemoved([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.BStr)] string uniqueId);
+	}
+
 	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	[ComEventInterface(typeof(DDiscMaster2Events), typeof(DiscMaster2_EventProvider))]
@@ -140,6 +162,12 @@ namespace IMAPI2.Interop {
 		event DiscMaster2_NotifyDeviceAddedEventHandler NotifyDeviceAdded;
 		event DiscMaster2_NotifyDeviceRemovedEventHandler NotifyDeviceRemoved;
 	}
+
+	[UnmanagedFunctionPointer(CallingConvention.StdCall)]
+	public delegate void DiscMaster2_NotifyDeviceAddedEventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.BStr)] string uniqueId);
+
+	[UnmanagedFunctionPointer(CallingConvention.StdCall)]
+	public delegate void DiscMaster2_NotifyDeviceRemovedEventHandler([In] [MarshalAs(UnmanagedType.IDispatch)] object sender, [In] [MarshalAs(UnmanagedType.BStr)] string uniqueId);
 
 	/// <summary>
 	/// Boot image emulation modes. The values are fixed by IMAPI2 and must not be renumbered.
