@@ -251,7 +251,7 @@ namespace IMAPI2Burner
 			btarget.Target = args[2];
 			// Get the file type
 			type = CommonUtils.Utilities.GetType(args[2]);
-			if (type != TYPE.NDEF)
+			if (type != TYPE.NEXIST)
 			{
 				// Check type from program argument #3 and find out if selected file is a .ISO file
 				if (type == TYPE.FILE && (args[2].Substring(args[2].Length - 4).ToUpper().CompareTo(".ISO")) == 0)
@@ -314,7 +314,7 @@ namespace IMAPI2Burner
 				}
 				throw argument2;
 			}
-			// GetType reported NDEF, meaning the source path was not found.
+			// GetType reported NEXIST, meaning the source path was not found.
 			ArgumentException argument1 = new ArgumentException(args[2] + " Does Not Exist");
 			argument1.Data.Add("ErrorCode", -6);
 			argument1.Data.Add("BurnSource", args[2]);
@@ -454,7 +454,7 @@ namespace IMAPI2Burner
 				Environment.Exit(-5);
 			}
 			IStream fsi = null;
-			SHCreateStreamOnFile(arguments[4], STGM_SHARE_DENY_WRITE, ref fsi);
+			SHCreateStreamOnFile(arguments[4], STGM_SHARE_DENY_WRITE, out fsi);
 			// Write returns when the burn is finished, so exclusive access is held only for the
 			// burn itself.
 			dr.AcquireExclusiveAccess(true, fd2.ClientName);
@@ -472,7 +472,7 @@ namespace IMAPI2Burner
 		/// catches.
 		/// </summary>
 		[DllImport("shlwapi.dll", EntryPoint="SHCreateStreamOnFileW", ExactSpelling=true, CharSet=CharSet.Unicode, PreserveSig=false)]
-		private static extern void SHCreateStreamOnFile(string fileName, uint mode, ref IStream stream);
+		private static extern void SHCreateStreamOnFile(string fileName, uint mode, out IStream stream);
 		/// <summary>
 		/// Returns null for UNKNOWN and for any type not listed. isReadyForSeven matches "DVD",
 		/// which also matches the HD DVD names, and "BD".
@@ -564,7 +564,7 @@ namespace IMAPI2Burner
 					bo.Emulation = EmulationType.EmulationNone;
 					try
 					{
-						SHCreateStreamOnFile(bootFilepath, STGM_SHARE_DENY_WRITE, ref bootStream);
+						SHCreateStreamOnFile(bootFilepath, STGM_SHARE_DENY_WRITE, out bootStream);
 					}
 					catch
 					{
@@ -592,7 +592,7 @@ namespace IMAPI2Burner
 					// existing empty file.
 					var newFile = fi.Create();
 					newFile.Close();
-					SHCreateStreamOnFile(fi.FullName, STGM_READWRITE, ref outputstrm);
+					SHCreateStreamOnFile(fi.FullName, STGM_READWRITE, out outputstrm);
 					// For haldling the returned data
 					IntPtr pcbRead = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(System.Int64)));
 					IntPtr pcbWritten = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(System.Int64)));
@@ -624,7 +624,7 @@ namespace IMAPI2Burner
 				}
 				#endregion Non-Interight Copy
 
-				Marshal.ReleaseComObject(fsi);
+				if (Marshal.IsComObject(fsi)) Marshal.ReleaseComObject(fsi);
 				if (bootStream != null)
 				{
 					Marshal.ReleaseComObject(bootStream);
