@@ -402,6 +402,9 @@ namespace main
 		{
 			///Form1_FormClosing was just a workaround for the 'X button' that was ignored since we blanked out the close control using CreateParams.
 			///left over now.
+			// Application.Exit raises FormClosing again; under Mono it has no guard against that.
+			if (e.CloseReason == CloseReason.ApplicationExitCall)
+				return;
 			button_exit.Text = "Exit";
 			// Setting exit to true makes button1_Click take the Application.Exit path.
 			exit = true;
