@@ -28,6 +28,10 @@ namespace Tests {
 		}
 
 		void Click(string handler) {
+			Click(form, handler);
+		}
+
+		internal static void Click(Form1 form, string handler) {
 			typeof(Form1).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
 		}
 
@@ -117,11 +121,33 @@ namespace Tests {
 			Assert.Equal("Status: Idle", Get<Label>("label_status").Text);
 			Assert.Equal("Exit", Get<Button>("button_exit").Text);
 			Assert.True(Get<Button>("button_convert").Enabled);
-			Assert.False(new[] { "7z.exe", "7z.dll", "boot.bin", "boot8.bin" }.Any(File.Exists));
+			Assert.DoesNotContain(new[] { "7z.exe", "7z.dll", "boot.bin", "boot8.bin" }, File.Exists);
 			BackgroundWorker worker = Get<BackgroundWorker>("backgroundWorker1");
 			for (Stopwatch wait = Stopwatch.StartNew(); worker.IsBusy && wait.Elapsed.TotalSeconds < 60; Thread.Sleep(50))
 				Application.DoEvents();
 			Assert.False(worker.IsBusy);
+		}
+	}
+
+	public class ExitTests : Workspace {
+		// Exit quits the whole program, so its window lives on a thread of its own. Mono's
+		// WinForms hands background work back to the thread that made the first control, which
+		// must stay the tests' own.
+		[Fact]
+		public void ExitCleansUpAndClosesTheWindow() {
+			new Control().Dispose();
+			File.WriteAllText("boot.bin", "");
+			Form1 form = null;
+			Thread ui = new Thread(() => {
+				form = new Form1();
+				form.Show();
+				GuiTests.Click(form, "button1_Click");
+			}) { IsBackground = true };
+			ui.Start();
+
+			Assert.True(ui.Join(30000));
+			Assert.True(form.IsDisposed);
+			Assert.False(File.Exists("boot.bin"));
 		}
 	}
 }
