@@ -51,15 +51,13 @@ namespace CommonUtils{
 				DeleteFile(path);
 		}
 		/// <summary>
-		/// Counts the files (FILE) or the folders (DIRECTORY) below path, at every depth.
+		/// Counts the files (FILE) or else the folders below path, at every depth.
 		/// </summary>
 		public static int Count(string path, TYPE type)
 		{
 			if (type == TYPE.FILE)
 				return Directory.GetFiles(path, "*", SearchOption.AllDirectories).Length;
-			if (type == TYPE.DIRECTORY)
-				return Directory.GetDirectories(path, "*", SearchOption.AllDirectories).Length;
-			return 0;
+			return Directory.GetDirectories(path, "*", SearchOption.AllDirectories).Length;
 		}
 		
 		public static void CopyFile(string oldloc, string newloc)
