@@ -70,6 +70,12 @@ namespace Tests {
 
 			Assert.Equal(2, new Win8Converter().ConvertTo(win8, 2));
 			Assert.Equal("[EditionID]\nEnterprise\n[Channel]\nRetail\n[VL]\n0", File.ReadAllText(win8cfg));
+
+			// An ei.cfg that names an edition is read, and VersionSelector unlocks it.
+			File.WriteAllText(win7cfg, "[EditionID]\nUltimate\n[Channel]\nRetail\n[VL]\n0");
+			Assert.Equal(4, new Win7Converter().GetCurrentVersion(win7));
+			Assert.Equal(5, new Win7Converter().ConvertTo(win7, 5));
+			Assert.Equal("[Channel]\nRetail\n[VL]\n0", File.ReadAllText(win7cfg));
 		}
 
 		[Theory]

@@ -28,7 +28,7 @@ namespace Converter {
         }
         public int GetCurrentVersion(string dirpath) {
             if (is_Valid(dirpath)) {
-                if (File.Exists(dirpath + @"\sources\ei.cfg")) {
+                if (Utilities.GetType(dirpath + @"\sources\ei.cfg") != TYPE.NEXIST) {
                     string h = File.ReadAllText(dirpath + @"\sources\ei.cfg");
                     // Stops before VersionSelector. The first name in list order found anywhere in
                     // the text wins, and -1 means no name matched.
