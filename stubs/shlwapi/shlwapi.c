@@ -1,7 +1,8 @@
 /* Stand-in for Windows' shlwapi.dll: SHCreateStreamOnFileW gives a COM IStream over a file.
  * Built with gcc into libshlwapi.so beside the program, where Mono's DllImport("shlwapi.dll")
- * finds it. QueryInterface, AddRef, Release, Read, Write, Seek, Stat, CopyTo and Commit work;
- * SetSize, Revert, LockRegion, UnlockRegion and Clone answer E_NOTIMPL. */
+ * finds it. QueryInterface, AddRef, Release, Read, Write, Stat, CopyTo and Commit work;
+ * Seek, SetSize, Revert, LockRegion, UnlockRegion and Clone, which nothing calls, answer
+ * E_NOTIMPL. */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -28,7 +29,6 @@ typedef struct {
 #define E_OUTOFMEMORY ((HRESULT)0x8007000E)
 #define STG_E_READFAULT ((HRESULT)0x8003001E)
 #define STG_E_WRITEFAULT ((HRESULT)0x8003001D)
-#define STG_E_INVALIDFUNCTION ((HRESULT)0x80030001)
 #define HRESULT_FROM_ERRNO(e) ((e) == ENOENT ? (HRESULT)0x80070002 : (e) == EACCES ? (HRESULT)0x80070005 : (HRESULT)0x80004005)
 #define STGM_WRITE 0x1
 #define STGM_READWRITE 0x2
@@ -103,16 +103,6 @@ static HRESULT Write(Stream *s, const void *pv, ULONG cb, ULONG *pcbWritten)
 	return S_OK;
 }
 
-static HRESULT Seek(Stream *s, int64_t move, uint32_t origin, uint64_t *newpos)
-{
-	static const int whence[] = { SEEK_SET, SEEK_CUR, SEEK_END };
-	if (origin > 2) return STG_E_INVALIDFUNCTION;
-	off_t pos = lseek(s->fd, move, whence[origin]);
-	if (pos < 0) return STG_E_INVALIDFUNCTION;
-	if (newpos) *newpos = (uint64_t)pos;
-	return S_OK;
-}
-
 static HRESULT CopyTo(Stream *s, Stream *dest, uint64_t cb, uint64_t *pcbRead, uint64_t *pcbWritten)
 {
 	char buf[1 << 16];
@@ -154,7 +144,7 @@ static HRESULT Stat(Stream *s, STATSTG *st, uint32_t flags)
 static HRESULT NotImplemented(void) { return E_NOTIMPL; }
 
 static const StreamVtbl vtbl = {
-	QueryInterface, AddRef, Release, Read, Write, Seek,
+	QueryInterface, AddRef, Release, Read, Write, (void *)NotImplemented,
 	(void *)NotImplemented, CopyTo, Commit, (void *)NotImplemented,
 	(void *)NotImplemented, (void *)NotImplemented, Stat, (void *)NotImplemented,
 };
