@@ -76,6 +76,11 @@ namespace Tests {
 			Assert.Equal(4, new Win7Converter().GetCurrentVersion(win7));
 			Assert.Equal(5, new Win7Converter().ConvertTo(win7, 5));
 			Assert.Equal("[Channel]\nRetail\n[VL]\n0", File.ReadAllText(win7cfg));
+
+			// Files copied from a disc are read-only; the tree is still one to convert.
+			File.SetAttributes(Path.Combine(win7, "sources", "cversion.ini"), FileAttributes.ReadOnly);
+			Assert.Equal(1, new Win7Converter().ConvertTo(win7, 1));
+			Assert.Equal("[EditionID]\nHomeBasic\n[Channel]\nRetail\n[VL]\n0", File.ReadAllText(win7cfg));
 		}
 
 		[Theory]

@@ -17,9 +17,9 @@ namespace CommonUtils{
 			if (attr == (attr | FileAttributes.Directory))
 				return TYPE.DIRECTORY;
 
-			// Normal is reported only when no other attribute is set, so a hidden, read-only or
-			// archived file yields NDEF.
-			if (attr == (attr | FileAttributes.Normal))
+			// Any other path is a file, whatever its hidden, read-only or archive attributes; only a
+			// device yields NDEF.
+			if (attr != (attr | FileAttributes.Device))
 				return TYPE.FILE;
 
 			return TYPE.NDEF;
@@ -62,7 +62,7 @@ namespace CommonUtils{
 		
 		public static void CopyFile(string oldloc, string newloc)
 		{
-			if (File.Exists(newloc)) {
+			if (GetType(newloc) != TYPE.NEXIST) {
 				if (GetType(newloc) == TYPE.DIRECTORY)
 					Directory.Delete(newloc, true);
 				else { 
