@@ -33,6 +33,9 @@ namespace IMAPI2.Interop
                 lock (this)
                 {
                     DFileSystemImage_SinkHelper ns = new DFileSystemImage_SinkHelper(value);
+                    // Adding the same delegate twice throws before anything is advised.
+                    if (this.m_aEventSinkHelpers.ContainsKey(ns.UpdateDelegate))
+                        throw new ArgumentException("Handler already added");
                     int num;
                     this.m_connectionPoint.Advise(ns, out num);
                     ns.Cookie = num;

@@ -31,6 +31,9 @@ namespace IMAPI2.Interop
                 lock (this)
                 {
                     DWriteEngine2_SinkHelper ns = new DWriteEngine2_SinkHelper(value);
+                    // Adding the same delegate twice throws before anything is advised.
+                    if (this.m_aEventSinkHelpers.ContainsKey(ns.UpdateDelegate))
+                        throw new ArgumentException("Handler already added");
                     int num;
                     this.m_connectionPoint.Advise(ns, out num);
                     ns.Cookie = num;

@@ -42,14 +42,16 @@ namespace IMAPI2.Interop
                     DiscFormat2Erase_SinkHelper sinkHelper =
                        new DiscFormat2Erase_SinkHelper(value);
 
+                    // Adding the same delegate twice throws before anything is advised.
+                    if (m_aEventSinkHelpers.ContainsKey(sinkHelper.UpdateDelegate))
+                        throw new ArgumentException("Handler already added");
+
                     int cookie = -1;
                     // The cookie is stored on the sink before it is added to the table, so remove
                     // and Cleanup can Unadvise with it.
                     m_connectionPoint.Advise(sinkHelper, out cookie);
                     sinkHelper.Cookie = cookie;
 
-                    // Adding the same delegate twice makes Hashtable.Add throw ArgumentException
-                    // after Advise has already run.
                     m_aEventSinkHelpers.Add(sinkHelper.UpdateDelegate,
                        sinkHelper);
                 }
@@ -94,7 +96,7 @@ namespace IMAPI2.Interop
                 try
                 {
                     foreach (DiscFormat2Erase_SinkHelper sinkHelper in
-                        m_aEventSinkHelpers)
+                        m_aEventSinkHelpers.Values)
                     {
                         m_connectionPoint.Unadvise(sinkHelper.Cookie);
                     }

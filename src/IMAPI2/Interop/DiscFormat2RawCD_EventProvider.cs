@@ -33,6 +33,9 @@ namespace IMAPI2.Interop
                 lock (this)
                 {
                     DiscFormat2RawCD_SinkHelper ns = new DiscFormat2RawCD_SinkHelper(value);
+                    // Adding the same delegate twice throws before anything is advised.
+                    if (this.m_aEventSinkHelpers.ContainsKey(ns.UpdateDelegate))
+                        throw new ArgumentException("Handler already added");
                     int num;
                     this.m_connectionPoint.Advise(ns, out num);
                     // Unadvise needs this cookie, so it is stored on the sink.

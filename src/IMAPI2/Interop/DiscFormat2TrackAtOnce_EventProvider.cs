@@ -31,6 +31,9 @@ namespace IMAPI2.Interop
                 lock (this)
                 {
                     DiscFormat2TrackAtOnce_SinkHelper ns = new DiscFormat2TrackAtOnce_SinkHelper(value);
+                    // Adding the same delegate twice throws before anything is advised.
+                    if (this.m_aEventSinkHelpers.ContainsKey(ns.UpdateDelegate))
+                        throw new ArgumentException("Handler already added");
                     int num;
                     // Each handler gets its own COM connection, and the returned cookie is the
                     // only way to end it.

@@ -40,6 +40,9 @@ namespace IMAPI2.Interop
         {
             lock (this)
             {
+                // Adding the same delegate twice throws before anything is advised.
+                if (this.m_aEventSinkHelpers.ContainsKey(handler))
+                    throw new ArgumentException("Handler already added");
                 int num;
                 this.m_connectionPoint.Advise(ns, out num);
                 ns.Cookie = num;

@@ -23,6 +23,7 @@ namespace IMAPI2.Interop {
 		object[] VolumePathNames { get; }
 		string VendorId { get; }
 		void AcquireExclusiveAccess(bool force, string clientName);
+		void ReleaseExclusiveAccess();
 		void EjectMedia();
 	}
 
@@ -99,6 +100,7 @@ namespace IMAPI2.Interop {
 		IMAPI_MEDIA_TYPE_DVDDASHRW = 10,
 		IMAPI_MEDIA_TYPE_DVDDASHR_DUALLAYER = 11,
 		IMAPI_MEDIA_TYPE_DISK = 12,
+		IMAPI_MEDIA_TYPE_DVDPLUSRW_DUALLAYER = 13,
 		IMAPI_MEDIA_TYPE_HDDVDROM = 14,
 		IMAPI_MEDIA_TYPE_HDDVDR = 15,
 		IMAPI_MEDIA_TYPE_HDDVDRAM = 16,
