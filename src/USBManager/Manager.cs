@@ -83,9 +83,12 @@ namespace USBManager{
 			p.StartInfo.FileName = "diskpart.exe";
 			p.StartInfo.Arguments = "/s script.txt";
 			p.Start ();
+			// Read before waiting, so a long listing can't fill the pipe and block diskpart.
+			string output = p.StandardOutput.ReadToEnd ();
 			p.WaitForExit ();
+			p.Close ();
 
-			return p.StandardOutput.ReadToEnd ();
+			return output;
 		}
 
 		// Loads and creates a list of removable USB drive on the computer
@@ -130,12 +133,12 @@ namespace USBManager{
 
 			string list_sys = GetSysDrives ();
 			disks = 0;
-			// Each token starting with a drive's letter takes the token before it as that drive's
-			// diskpart volume number. For example, "Volume 3 E" gives ID "3".
+			// A token that is a drive's letter, after a volume number, takes that number as the
+			// drive's diskpart volume number. For example, "Volume 3 E" gives ID "3".
 			string[] splitted = list_sys.Split (new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < splitted.Length; i++) {
 				for (int j = 0; j < drives_list.Length; j++) {
-					if (splitted [i].StartsWith (drives_list [j].Letter [0].ToString ())) {
+					if (i > 0 && splitted [i] == drives_list [j].Letter [0].ToString () && int.TryParse (splitted [i - 1], out _)) {
 						drives_list [j].ID = splitted [i - 1];
 					}
 				}
@@ -183,10 +186,13 @@ namespace USBManager{
 			Status = STATE.PREPARE_DRIVE;
 			
 			p.Start();
+			// Read so that diskpart's progress output can't fill the pipe and block it.
+			p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
 			
 			while(!p.HasExited)
 				Thread.Sleep(1000);
+			p.Close();
 			
 			CU.DeleteFile(filename);
 		}
@@ -216,7 +222,9 @@ namespace USBManager{
 			Status = STATE.WRITE_BOOTINFO;
 
 			p.Start();
+			p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
+			p.Close();
 		}
 
 		public void CreateUSB()
