@@ -35,6 +35,17 @@ namespace Tests {
 			typeof(Form1).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
 		}
 
+		/// <summary>
+		/// Lets the window run until the worker's job has ended, and gives any dialog it showed.
+		/// </summary>
+		string WaitForTheJob() {
+			BackgroundWorker worker = Get<BackgroundWorker>("backgroundWorker1");
+			return CloseDialog(() => {
+				for (Stopwatch wait = Stopwatch.StartNew(); worker.IsBusy && wait.Elapsed.TotalSeconds < 60; Thread.Sleep(50))
+					Application.DoEvents();
+			});
+		}
+
 		string[] Items(string comboBox) {
 			return Get<ComboBox>(comboBox).Items.Cast<string>().ToArray();
 		}
@@ -105,6 +116,30 @@ namespace Tests {
 			Assert.False(Get<BackgroundWorker>("backgroundWorker1").IsBusy);
 			Assert.Equal("Status: Idle", Get<Label>("label_status").Text);
 			Assert.False(File.Exists("7z.exe"));
+
+			// Nor does a source without a drive to build for.
+			Get<TextBox>("textBox_source").Text = MakeTree("win7");
+			Get<ComboBox>("comboBox1").Items.Clear();
+			Click("button2_Click");
+			Assert.False(Get<BackgroundWorker>("backgroundWorker1").IsBusy);
+		}
+
+		[Fact]
+		public void ConvertBuildsTheEditionsIsoAndShowsDone() {
+			Get<CheckBox>("checkbox_iso").Checked = false;
+			Get<TextBox>("textBox_source").Text = MakeTree("win7");
+			Get<ComboBox>("comboBox2").SelectedItem = "Professional";
+			// The worker must leave the window's controls to the window's own thread.
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try {
+				Click("button2_Click");
+				Assert.Null(WaitForTheJob());
+			} finally {
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
+
+			Assert.Equal("Status: Done", Get<Label>("label_status").Text);
+			Assert.Equal("[EditionID]\nProfessional\n[Channel]\nRetail\n[VL]\n0", ReadFromIso("Professional.iso", @"sources\ei.cfg"));
 		}
 
 		[Fact]
@@ -118,14 +153,15 @@ namespace Tests {
 
 			Click("button1_Click");
 
+			Assert.DoesNotContain(new[] { "7z.exe", "7z.dll", "boot.bin", "boot8.bin" }, File.Exists);
+			// No new job until the worker has stopped.
+			Assert.Equal("Status: Abording...", Get<Label>("label_status").Text);
+			Assert.False(Get<Button>("button_convert").Enabled);
+			Assert.Null(WaitForTheJob());
+			Assert.False(Get<BackgroundWorker>("backgroundWorker1").IsBusy);
 			Assert.Equal("Status: Idle", Get<Label>("label_status").Text);
 			Assert.Equal("Exit", Get<Button>("button_exit").Text);
 			Assert.True(Get<Button>("button_convert").Enabled);
-			Assert.DoesNotContain(new[] { "7z.exe", "7z.dll", "boot.bin", "boot8.bin" }, File.Exists);
-			BackgroundWorker worker = Get<BackgroundWorker>("backgroundWorker1");
-			for (Stopwatch wait = Stopwatch.StartNew(); worker.IsBusy && wait.Elapsed.TotalSeconds < 60; Thread.Sleep(50))
-				Application.DoEvents();
-			Assert.False(worker.IsBusy);
 		}
 	}
 

@@ -73,7 +73,8 @@ namespace main
 			else //usb
 			{
 				//store selected burner
-				dummyburner4USB = comboBox1.SelectedItem.ToString().Substring(comboBox1.SelectedItem.ToString().Length - 3, 1);
+				if (comboBox1.SelectedItem != null)
+					dummyburner4USB = comboBox1.SelectedItem.ToString().Substring(comboBox1.SelectedItem.ToString().Length - 3, 1);
 				
 				try
 				{
@@ -218,9 +219,10 @@ namespace main
 				if(openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
 				    source = openFileDialog1.FileName;
-				    // Only the file name is kept. For example, "C:\iso\win7.iso" becomes
-				    // "win7.iso", so the image is looked up relative to the working directory.
-				    source = source.Substring(source.LastIndexOf("\\") + 1);
+				    // An image in the working directory keeps only its file name, for example
+				    // "win7.iso"; one anywhere else keeps its whole path.
+				    if (Path.GetDirectoryName(source) == Environment.CurrentDirectory)
+				    	source = source.Substring(source.LastIndexOf("\\") + 1);
 				    textBox_source.Text = source;  
 				}
 			}
@@ -232,9 +234,9 @@ namespace main
 					// This local hides the field, so in the folder case only the text box carries
 					// the choice.
 					string source = folderBrowserDialog1.SelectedPath;
-					// Drive roots such as "C:\" are kept whole. Longer paths keep only the last
-					// folder name, relative to the working directory.
-					if (source.Length > 3)
+					// Drive roots such as "C:\" are kept whole, and so are folders outside the
+					// working directory. One inside it keeps only its name.
+					if (source.Length > 3 && Path.GetDirectoryName(source) == Environment.CurrentDirectory)
 						source = source.Substring(source.LastIndexOf("\\") + 1);
 					textBox_source.Text = source;
 				    source = textBox_source.Text;
@@ -270,7 +272,7 @@ namespace main
 			}
 			
 			
-			if ((comboBox2.SelectedItem != null) && !string.IsNullOrWhiteSpace(source) && !string.IsNullOrWhiteSpace(target))
+			if ((comboBox2.SelectedItem != null) && (comboBox1.SelectedItem != null) && !string.IsNullOrWhiteSpace(source) && !string.IsNullOrWhiteSpace(target))
 			{
 				button_convert.Enabled = false;
 				checkbox_iso.Enabled = false;
@@ -345,11 +347,13 @@ namespace main
 			
 			existKillProcess("7c-UI", 1 );
 
-			// While a job runs, reset the UI and keep the window open instead of exiting.
+			// While a job runs, keep the window open instead of exiting; RunWorkerCompleted resets
+			// the UI once the worker has stopped.
 			if (exit == false)
 			{
 				//terminate converting
-				startup();
+				if (backgroundWorker1.IsBusy == false)
+					startup();
 				return;
 			}
 
@@ -412,6 +416,13 @@ namespace main
 			button1_Click(sender, e);
 			
 		}
+		/// <summary>
+		/// Reads or changes the window's controls on the window's own thread, for the worker.
+		/// </summary>
+		private T OnUI<T>(Func<T> access)
+		{
+			return (T)Invoke(access);
+		}
 		private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
 		{
 			int selectedversion = -1;
@@ -453,12 +464,12 @@ namespace main
 			if (checkbox_usb.Checked == false)
 			{
 				//store selected burner
-				dummyburner4USB = comboBox1.SelectedItem.ToString().Substring(comboBox1.SelectedItem.ToString().Length - 3, 1);
+				dummyburner4USB = OnUI(() => comboBox1.SelectedItem.ToString().Substring(comboBox1.SelectedItem.ToString().Length - 3, 1));
 			}
 
 			//get the requested job and parameters
 
-			string[] myargs = new string[] { "ISOB", dummyburner4USB, textBox_source.Text, eject, target, label + target, "UDF", boot_image };
+			string[] myargs = new string[] { "ISOB", dummyburner4USB, OnUI(() => textBox_source.Text), eject, target, label + target, "UDF", boot_image };
 			try
 			{
 				burner = new IMAPI2Burner.Burner(myargs);
@@ -466,6 +477,9 @@ namespace main
 			catch (Exception ex1)
 			{
 				MessageBox.Show(ex1.Message);
+				// Without a burner for this job's source and drive there is nothing to go on with.
+				e.Cancel = true;
+				return;
 			}
 			
 			
@@ -501,6 +515,7 @@ namespace main
 						statusth1.Abort();
 						cancelthread = 1;
 						e.Cancel = true;
+						return;
 					}
 					
 					// Each poll adds one point. Here the bar stops at 44, and later stages lift it
@@ -508,8 +523,8 @@ namespace main
 					if (progressBar1.Value < 44)
 						index++;
 					
-					label_status.Text = "Status: Extracting...";
-					groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%");
+					OnUI(() => label_status.Text = "Status: Extracting...");
+					OnUI(() => groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%"));
 					
 					// The poll interval is 8 s on two cores or fewer and 4 s otherwise. The same
 					// rule is repeated in every stage below.
@@ -529,7 +544,10 @@ namespace main
 					System.Threading.Thread.Sleep(100);
 				}
 				catch
-				{}
+				{
+					e.Cancel = true;
+					return;
+				}
 			}
 			
 			
@@ -553,11 +571,12 @@ namespace main
 						cancelthread = 1;
 						statusth1.Abort();
 						e.Cancel = true;
+						return;
 					}
 
 					index++;
-					label_status.Text = "Status: Copying files from DVD...";
-					groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%";
+					OnUI(() => label_status.Text = "Status: Copying files from DVD...");
+					OnUI(() => groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%");
 					
 					if (cores <= 2)
 						System.Threading.Thread.Sleep(8000);
@@ -575,7 +594,10 @@ namespace main
 					System.Threading.Thread.Sleep(100);
 				}
 				catch
-				{}
+				{
+					e.Cancel = true;
+					return;
+				}
 			}
 			
 			
@@ -585,36 +607,37 @@ namespace main
 			if (burner.SelectedTarget.Type == DATATYPE.BRNTYPE_FOLDER)
 			if (IMAPI2Burner.Burner.IsCDDrive(burner.SelectedTarget.Target) == false)  //not a dvd
 			{
+				string edition = OnUI(() => comboBox2.SelectedItem.ToString());
 				switch(sconv.Mode)
 				{
 					case OS.WIN_7:
 
 						//get the selected version
-						if (comboBox2.SelectedItem.ToString().Equals("Starter"))
+						if (edition.Equals("Starter"))
 							selectedversion = 0;
-						else if (comboBox2.SelectedItem.ToString().Equals("HomeBasic"))
+						else if (edition.Equals("HomeBasic"))
 							selectedversion = 1;
-						else if (comboBox2.SelectedItem.ToString().Equals("HomePremium"))
+						else if (edition.Equals("HomePremium"))
 							selectedversion = 2;
-						else if (comboBox2.SelectedItem.ToString().Equals("Professional"))
+						else if (edition.Equals("Professional"))
 							selectedversion = 3;
-						else if (comboBox2.SelectedItem.ToString().Equals("Ultimate"))
+						else if (edition.Equals("Ultimate"))
 							selectedversion = 4;
-						else if (comboBox2.SelectedItem.ToString().Equals("VersionSelector"))
+						else if (edition.Equals("VersionSelector"))
 							selectedversion = 5;
 						break;
 
 					case OS.WIN_8:
 						//get the selected version
-						if (comboBox2.SelectedItem.ToString().Equals("Core"))
+						if (edition.Equals("Core"))
 							selectedversion = 0;
 						// Separate ifs work the same as else-if here because the names are
 						// distinct.
-						if (comboBox2.SelectedItem.ToString().Equals("Professional"))
+						if (edition.Equals("Professional"))
 							selectedversion = 1;
-						if (comboBox2.SelectedItem.ToString().Equals("Enterprise"))
+						if (edition.Equals("Enterprise"))
 							selectedversion = 2;
-						if (comboBox2.SelectedItem.ToString().Equals("VersionSelector"))
+						if (edition.Equals("VersionSelector"))
 							selectedversion = 3;
 						break;
 				}
@@ -635,11 +658,12 @@ namespace main
 						cancelthread = 1;
 						statusth1.Abort();
 						e.Cancel = true;
+						return;
 					}
 
 					index++;
-					label_status.Text = "Status: Converting...";
-					groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%");
+					OnUI(() => label_status.Text = "Status: Converting...");
+					OnUI(() => groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%"));
 					if (cores <= 2)
 						System.Threading.Thread.Sleep(8000);
 					else if (cores > 2)
@@ -657,7 +681,7 @@ namespace main
 			{
 				// For example, " Kingston (F:)" trims to "Kingston (F:)", and Length - 3 picks
 				// 'F'.
-				string driveletter = comboBox1.SelectedItem.ToString().Trim();
+				string driveletter = OnUI(() => comboBox1.SelectedItem.ToString()).Trim();
 				driveletter = driveletter.Substring(driveletter.Length - 3, 1);
 				
 				usbman = new USBManager.Manager(driveletter, burner.SelectedTarget.Target);
@@ -679,12 +703,13 @@ namespace main
 						cancelthread = 1;
 						statusth1.Abort();
 						e.Cancel = true;
+						return;
 					}
 					
 					if (progressBar1.Value < 99) //covers most of the remainning % for this point
 						index++;
-					label_status.Text = "Status: Creating Bootable USB Drive...";
-					groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%";
+					OnUI(() => label_status.Text = "Status: Creating Bootable USB Drive...");
+					OnUI(() => groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%");
 					if (cores <= 2)
 						System.Threading.Thread.Sleep(8000);
 					else if (cores > 2)
@@ -699,12 +724,13 @@ namespace main
 							cancelthread = 1;
 							statusth1.Abort();
 							e.Cancel = true;
+							return;
 						}
 						
 						if (progressBar1.Value < 10) //// goes to 11% applies to all "while" loops in this scope
 							index++;
-						label_status.Text = "Status: Preparing USB Drive...";
-						groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%";
+						OnUI(() => label_status.Text = "Status: Preparing USB Drive...");
+						OnUI(() => groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%");
 						if (cores <= 2)
 							System.Threading.Thread.Sleep(8000);
 						else if (cores > 2)
@@ -720,12 +746,13 @@ namespace main
 							cancelthread = 1;
 							statusth1.Abort();
 							e.Cancel = true;
+							return;
 						}	
 						
 						if (progressBar1.Value < 90)  //goes to 88%
 							index++;
-						label_status.Text = "Status: Copying Source Files to USB Drive...";
-						groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%";
+						OnUI(() => label_status.Text = "Status: Copying Source Files to USB Drive...");
+						OnUI(() => groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%");
 						// The copy stage polls every 96 s or 48 s, so each added point stands for
 						// a much longer wait.
 						if (cores <= 2)
@@ -744,13 +771,14 @@ namespace main
 							cancelthread = 1;
 							statusth1.Abort();
 							e.Cancel = true;
+							return;
 						}
 						
 						if (progressBar1.Value < 98) //goes to 99..completes at 100 outside this loop
 							index++;	
 						
-						label_status.Text = "Status: Making USB Drive Bootable...";
-						groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%";
+						OnUI(() => label_status.Text = "Status: Making USB Drive Bootable...");
+						OnUI(() => groupBox2.Text = "Overall: " + progressBar1.Value.ToString() + "%");
 						if (cores <= 2)
 							System.Threading.Thread.Sleep(8000);
 						else if (cores > 2)
@@ -766,7 +794,7 @@ namespace main
 				
 				
 				System.Threading.Thread.Sleep(100);
-				button_exit.Enabled = true;
+				OnUI(() => button_exit.Enabled = true);
 				
 				//we should have near 100% at this point , shouldn't we?
 				//make it up
@@ -782,7 +810,7 @@ namespace main
 			{
 				//make iso
 				Thread statusth1 = new Thread(delegate() {burner.MakeIso(myargs[4], myargs[5], burner.SelectedFileSystem, myargs[7]);});
-				button_exit.Enabled = false;  //wait till we done all our work lol
+				OnUI(() => button_exit.Enabled = false);  //wait till we done all our work lol
 				Thread.Sleep(100);
 				
 				if (cancelthread == 0)
@@ -799,12 +827,13 @@ namespace main
 						cancelthread = 1;
 						statusth1.Abort();
 						e.Cancel = true;
+						return;
 					}
 					
 					if (progressBar1.Value < 99)
 						index++;	
-					label_status.Text = "Status: Generating image...";
-					groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%");
+					OnUI(() => label_status.Text = "Status: Generating image...");
+					OnUI(() => groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%"));
 					if (cores <= 2)
 						System.Threading.Thread.Sleep(8000);
 					else if (cores > 2)
@@ -813,7 +842,7 @@ namespace main
 					backgroundWorker1.ReportProgress(index);
 				}
 				
-				button_exit.Enabled = true;
+				OnUI(() => button_exit.Enabled = true);
 				
 				//we should have near 100% at this point , shouldn't we?
 				//make it up
@@ -829,7 +858,7 @@ namespace main
 					// index restarts at 1, so the bar starts again for the burn and climbs until
 					// it reads 99.
 					Thread statusth2 = new Thread(delegate() { burner.Burn(burner.Eject); });
-					button_exit.Enabled = false;  //wait till we done eveything
+					OnUI(() => button_exit.Enabled = false);  //wait till we done eveything
 					Thread.Sleep(300);
 					
 					if (cancelthread == 0)
@@ -844,18 +873,19 @@ namespace main
 						{
 							statusth2.Abort();
 							e.Cancel = true;
+							return;
 						}
 						
 						if (progressBar1.Value != 99)
 							index++;	
-						label_status.Text = "Status: Burning...";
-						groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%");
+						OnUI(() => label_status.Text = "Status: Burning...");
+						OnUI(() => groupBox2.Text = ("Overall: " + progressBar1.Value.ToString() + "%"));
 						System.Threading.Thread.Sleep(10000); //not worth giving updates, we could only guess it!
 						
 						backgroundWorker1.ReportProgress(index);
 					}
 					
-					button_exit.Enabled = true;
+					OnUI(() => button_exit.Enabled = true);
 					
 					//we should have near 100% at this point , shouldn't we?
 					//make it up
@@ -883,8 +913,9 @@ namespace main
 				MessageBox.Show(" Fatal Error: " + e.Error.Message);
 			}
 			startup();
-			label_status.Text = "Status: Done";
 			startup();
+			if (e.Error == null && e.Cancelled == false)
+				label_status.Text = "Status: Done";
 		}
 		
 		
