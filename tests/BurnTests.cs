@@ -20,6 +20,11 @@ namespace Tests {
 
 			Assert.False(burner.IsBurning);
 			Assert.Equal(File.ReadAllBytes("Starter.iso"), File.ReadAllBytes("medium.img"));
+
+			// The burn let go of the drive, so a second blank disc takes the image too.
+			File.Delete("medium.img");
+			burner.Burn(false);
+			Assert.Equal(File.ReadAllBytes("Starter.iso"), File.ReadAllBytes("medium.img"));
 		}
 
 		[Fact]

@@ -254,11 +254,11 @@ namespace IMAPI2Burner
 			if (type != TYPE.NEXIST)
 			{
 				// Check type from program argument #3 and find out if selected file is a .ISO file
-				if (type == TYPE.FILE && (args[2].Substring(args[2].Length - 4).ToUpper().CompareTo(".ISO")) == 0)
+				if (type == TYPE.FILE && args[2].ToUpper().EndsWith(".ISO"))
 				{
 					btarget.Type = DATATYPE.BRNTYPE_ISO;
 				}
-				else if (type == TYPE.NDEF && (args[2].Substring(args[2].Length - 4).ToUpper().CompareTo(".ISO")) == 0)
+				else if (type == TYPE.NDEF && args[2].ToUpper().EndsWith(".ISO"))
 				{
 					ArgumentException argument = new ArgumentException("Invalid File Type specified");
 					argument.Data.Add("ErrorCode", -3);
@@ -270,7 +270,7 @@ namespace IMAPI2Burner
 				{
 					btarget.Type = DATATYPE.BRNTYPE_FOLDER;
 				}
-				else if (type == TYPE.NDEF && (args[2].Substring(args[2].Length - 4).ToUpper().CompareTo(".ISO")) != 0)
+				else if (type == TYPE.NDEF && !args[2].ToUpper().EndsWith(".ISO"))
 				{
 					ArgumentException argument = new ArgumentException("Invalid Directory specified");
 					argument.Data.Add("ErrorCode", -4);
@@ -363,18 +363,20 @@ namespace IMAPI2Burner
 		}
 		/// <summary>
 		/// Rebuilds the static table shared by all instances and static callers. If IMAPI2 reports
-		/// an unsupported environment, drv_props keeps its previous value, which may be null.
+		/// an unsupported environment, the table is empty. A recorder without a mount point is left
+		/// out.
 		/// </summary>
 		public static void LoadDrives()
 		{
 			int i = 0;
 			var dm2 = new MsftDiscMaster2Class() as IDiscMaster2;
-			if (!dm2.IsSupportedEnvironment) { return; }
+			if (!dm2.IsSupportedEnvironment) { drv_props = new DriveProps[0]; return; }
 			drv_props = new DriveProps[dm2.Count];
 			foreach (string path in dm2)
 			{
 				var dr2 = new MsftDiscRecorder2Class() as IDiscRecorder2;
 				dr2.InitializeDiscRecorder(path);
+				if (dr2.VolumePathNames.Length == 0) { continue; }
 				drv_props[i].UID = path;
 				// Only the first mount point is kept. For "E:\" the display name becomes the
 				// vendor id followed by " (E:)".
@@ -382,6 +384,7 @@ namespace IMAPI2Burner
 				drv_props[i].Name = dr2.VendorId + " (" + (drv_props[i].Letter).Substring(0, 2) + ")";
 				i++;
 			}
+			Array.Resize(ref drv_props, i);
 		}
 
 		/// <summary>
@@ -434,9 +437,9 @@ namespace IMAPI2Burner
 			fd2.ClientName = "7converter By Veldalix";
 			object[] supportedspeeds = new object[fd2.SupportedWriteSpeedDescriptors.Length];
 			supportedspeeds = fd2.SupportedWriteSpeedDescriptors;
-			// The descriptor index is Length % 2: four descriptors give index 0, three give index
-			// 1.
-			int requestedspeed = ((IWriteSpeedDescriptor)supportedspeeds[supportedspeeds.Length % 2]).WriteSpeed;
+			// The descriptor index is Length / 2: four descriptors give index 2, three give index
+			// 1. With none, -1 asks for the drive's maximum.
+			int requestedspeed = supportedspeeds.Length > 0 ? ((IWriteSpeedDescriptor)supportedspeeds[supportedspeeds.Length / 2]).WriteSpeed : -1;
 			// If the drive refuses that speed, the speed is printed and the drive's maximum is
 			// requested instead.
 			try { fd2.SetWriteSpeed(requestedspeed, false); }
@@ -458,9 +461,16 @@ namespace IMAPI2Burner
 			// Write returns when the burn is finished, so exclusive access is held only for the
 			// burn itself.
 			dr.AcquireExclusiveAccess(true, fd2.ClientName);
-            fd2.Write(fsi);
-            Thread.Sleep(100);
-			dr.AcquireExclusiveAccess(false, fd2.ClientName);// release exclusive access
+			try
+			{
+				fd2.Write(fsi);
+				Thread.Sleep(100);
+			}
+			finally
+			{
+				dr.ReleaseExclusiveAccess();// release exclusive access, and the image
+				Marshal.ReleaseComObject(fsi);
+			}
 			if (eject)
 			{
 				fd2.Recorder.EjectMedia();
@@ -498,6 +508,9 @@ namespace IMAPI2Burner
 
 				case IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSRW:
 					return "DVD+R RW";
+
+				case IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDPLUSRW_DUALLAYER:
+					return "DVD+RW DL";
 
 				case IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DVDDASHR:
 					return "DVD-R";
@@ -571,6 +584,8 @@ namespace IMAPI2Burner
 						Console.WriteLine("Specified Boot Image Not Found");
 						// A missing boot file stops the whole image build, not just the boot
 						// setup.
+						if (Marshal.IsComObject(fsi)) Marshal.ReleaseComObject(fsi);
+						IsBuidingISO = false;
 						return;
 					}
 					bo.AssignBootImage(bootStream);
@@ -694,9 +709,10 @@ namespace IMAPI2Burner
 			IDiscFormat2Data data2 = new MsftDiscFormat2DataClass();
 			data2.Recorder = recorder;
 			IMAPI_MEDIA_PHYSICAL_TYPE mediaType = data2.CurrentPhysicalMediaType;
+			string mediaTypeName = GetMediaTypeString(mediaType) ?? string.Empty;
 			if (data2.IsCurrentMediaSupported(recorder))
 			{
-				if (GetMediaTypeString(mediaType).Contains("DVD") || GetMediaTypeString(mediaType).Contains("BD"))
+				if (mediaTypeName.Contains("DVD") || mediaTypeName.Contains("BD"))
 				{
 					if (data2.CurrentMediaStatus != IMAPI_FORMAT2_DATA_MEDIA_STATE.IMAPI_FORMAT2_DATA_MEDIA_STATE_BLANK)
 					{

@@ -1,7 +1,8 @@
 // Stand-in for Windows' IMAPI2 disc master, recorder and data writer, which Mono can't create
 // (no COM). It has one recorder at E:\ whose medium is the file that the environment variable
 // IMAPI2_MEDIUM names, by default medium.img in the working folder: no file, or an empty one,
-// is a blank DVD+R; burning copies the image into that file.
+// is a blank DVD+R; burning copies the image into that file. It counts exclusive-access locks as
+// IMAPI2 does: while one is held, no other recorder object gets the drive.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -31,8 +32,20 @@ namespace IMAPI2.Interop {
 		}
 		public object[] VolumePathNames { get { return new object[] { @"E:\" }; } }
 		public string VendorId { get { return "STANDIN"; } }
+		// The drive's lock count, and the recorder object that holds the lock.
+		static int locks;
+		static MsftDiscRecorder2Class lockHolder;
+
 		public void AcquireExclusiveAccess(bool force, string clientName) {
-			// Nothing else can reach the stand-in drive, so access is always exclusive.
+			// Each call adds a lock; while any is held, no other recorder object gets the drive.
+			if (locks > 0 && lockHolder != this)
+				throw new COMException("The device is currently being used by another application.", unchecked((int)0x80070005));
+			lockHolder = this;
+			locks++;
+		}
+		public void ReleaseExclusiveAccess() {
+			if (locks > 0)
+				locks--;
 		}
 		public void EjectMedia() {
 			Console.WriteLine("Drive E:\\ ejected its medium ({0})", MediumPath);
