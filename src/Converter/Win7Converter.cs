@@ -31,12 +31,18 @@ namespace Converter {
                 if (Utilities.GetType(dirpath + @"\sources\ei.cfg") != TYPE.NEXIST) {
                     string h = File.ReadAllText(dirpath + @"\sources\ei.cfg");
                     // Stops before VersionSelector. The first name in list order found anywhere in
-                    // the text wins, and -1 means no name matched.
+                    // the text wins, and -1 means an EditionID section whose name didn't match.
                     for (int i = 0; i < winVersions.Length-1; ++i) {
                         if (h.Contains(winVersions[i])) {
                             System.Console.WriteLine("{0} Provided.",winVersions[i]);
                             return i;
                         }
+                    }
+                    // Without an EditionID section, as VersionSelector writes it, setup offers
+                    // every edition.
+                    if (!h.Contains("[EditionID]")) {
+                        System.Console.WriteLine("{0} Provided.", winVersions[winVersions.Length-1]);
+                        return winVersions.Length - 1;
                     }
                     return -1;
                 }
