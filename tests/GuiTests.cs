@@ -96,6 +96,11 @@ namespace Tests {
 			Assert.StartsWith("7converter|", CloseDialog(() => usb.Checked = true));
 			Assert.False(usb.Checked);
 			Assert.Equal(new[] { "  STANDIN (E:)" }, Items("comboBox1"));
+
+			// Without a recorder in the box, too.
+			Get<ComboBox>("comboBox1").Items.Clear();
+			Assert.StartsWith("7converter|", CloseDialog(() => usb.Checked = true));
+			Assert.False(usb.Checked);
 		}
 
 		[Fact]
