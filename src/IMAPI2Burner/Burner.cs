@@ -159,7 +159,7 @@ namespace IMAPI2Burner
 		/// <summary>
 		/// Is Processing ISO file(s)
 		/// </summary>
-		public bool IsBuidingISO
+		public bool IsBuildingISO
 		{
 			get { return isBuildingISO; }
 			set { isBuildingISO = value; }
@@ -558,7 +558,7 @@ namespace IMAPI2Burner
 			if (burndata.CurTarget.Type == DATATYPE.BRNTYPE_FOLDER)
 			{
 				IStream bootStream = null;
-				IsBuidingISO = true;
+				IsBuildingISO = true;
 				IFileSystemImage fsi = new MsftFileSystemImageClass();
 				// The defaults for the media type are chosen first, so the fstype and VolumeName
 				// set next override them.
@@ -585,7 +585,7 @@ namespace IMAPI2Burner
 						// A missing boot file stops the whole image build, not just the boot
 						// setup.
 						if (Marshal.IsComObject(fsi)) Marshal.ReleaseComObject(fsi);
-						IsBuidingISO = false;
+						IsBuildingISO = false;
 						return;
 					}
 					bo.AssignBootImage(bootStream);
@@ -644,7 +644,7 @@ namespace IMAPI2Burner
 				{
 					Marshal.ReleaseComObject(bootStream);
 				}
-				IsBuidingISO = false;
+				IsBuildingISO = false;
 			}
 		}
 		/// <summary>

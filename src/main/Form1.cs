@@ -817,10 +817,10 @@ namespace main
 					statusth1.Start();
 				
 				
-				if (burner.IsBuidingISO == false)
+				if (burner.IsBuildingISO == false)
 					Thread.Sleep(300);
 				
-				while (burner.IsBuidingISO == true)
+				while (burner.IsBuildingISO == true)
 				{
 					if (backgroundWorker1.CancellationPending == true)
 					{
