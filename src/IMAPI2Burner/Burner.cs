@@ -212,11 +212,8 @@ namespace IMAPI2Burner
 			// For storing the current Source directory or file type
 			TYPE type;
 
-			DriveProps driveInfo = new DriveProps();
-			driveInfo.Initialize();
-			// The result replaces the value just initialised; with no matching recorder its Letter
-			// stays null.
-			driveInfo = GetDriveInfo(args[1]);
+			// With no matching recorder its Letter stays null.
+			DriveProps driveInfo = GetDriveInfo(args[1]);
 
 			if (args[3].CompareTo("eject:yes") == 0)
 			{
@@ -435,8 +432,7 @@ namespace IMAPI2Burner
 			IDiscFormat2Data fd2 = new MsftDiscFormat2DataClass();
 			fd2.Recorder = dr;
 			fd2.ClientName = "7converter By Veldalix";
-			object[] supportedspeeds = new object[fd2.SupportedWriteSpeedDescriptors.Length];
-			supportedspeeds = fd2.SupportedWriteSpeedDescriptors;
+			object[] supportedspeeds = fd2.SupportedWriteSpeedDescriptors;
 			// The descriptor index is Length / 2: four descriptors give index 2, three give index
 			// 1. With none, -1 asks for the drive's maximum.
 			int requestedspeed = supportedspeeds.Length > 0 ? ((IWriteSpeedDescriptor)supportedspeeds[supportedspeeds.Length / 2]).WriteSpeed : -1;
@@ -605,8 +601,7 @@ namespace IMAPI2Burner
 					FileInfo fi = new System.IO.FileInfo(isoName);
 					// The file is created or truncated and closed, so the shell stream opens an
 					// existing empty file.
-					var newFile = fi.Create();
-					newFile.Close();
+					fi.Create().Close();
 					SHCreateStreamOnFile(fi.FullName, STGM_READWRITE, out outputstrm);
 					// For haldling the returned data
 					IntPtr pcbRead = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(System.Int64)));
@@ -615,7 +610,7 @@ namespace IMAPI2Burner
 					try
 					{
 						// Write (Copy) data
-						isostream.CopyTo((System.Runtime.InteropServices.ComTypes.IStream) outputstrm, ufileStat.cbSize, pcbRead, pcbWritten);
+						isostream.CopyTo(outputstrm, ufileStat.cbSize, pcbRead, pcbWritten);
 
 						Marshal.ReleaseComObject(isostream);
 						// Nulled after release so finally does not release it a second time.
@@ -654,8 +649,7 @@ namespace IMAPI2Burner
 		/// </summary>
 		public void ExtractIso()
 		{
-			BurnTarget tmpTarget = this.SelectedTarget;
-			if (tmpTarget.Type == DATATYPE.BRNTYPE_ISO)
+			if (SelectedTarget.Type == DATATYPE.BRNTYPE_ISO)
 			{
 				// Start Extraction, by extracting .ISO file
 				Process proc2 = new Process
@@ -688,8 +682,7 @@ namespace IMAPI2Burner
 		// Copy files from a DVD-ROM drive into a target folder
 		public void CopyFromDrive()
 		{
-			BurnTarget target = this.SelectedTarget;
-			if (IsCDDrive(target.Target))
+			if (IsCDDrive(SelectedTarget.Target))
 			{
 				IsCopying = true;
 				// Copies into "dvd_source" under the working directory.
