@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Threading;
 using System.Diagnostics;
-using System.Text;
 using System.Resources;
 using System.IO;
 using Converter;
@@ -52,7 +51,6 @@ namespace main
 		public void FillDrivesBox()
 		{
 			string _name, _letter;
-			StringBuilder sb;
 			//filling the combobox..i.e burner targets
 			if(checkbox_usb.Checked == false)
 			{
@@ -65,8 +63,7 @@ namespace main
 					// (E:)" becomes "  HL-DT-ST (E:)".
 					_name = n.Name.Substring(0 , n.Name.IndexOf(" "));
 					_letter = n.Name.Substring(n.Name.IndexOf('('));
-					sb = new StringBuilder("  "+ _name + " " + _letter);
-					comboBox1.Items.Add(sb.ToString());
+					comboBox1.Items.Add("  "+ _name + " " + _letter);
 				}
 				
 			}
@@ -96,8 +93,7 @@ namespace main
 					
 					// Trimming the backslash makes the entry end in "(F:)", like the burner list,
 					// so both lists yield the letter by the same index.
-					sb = new StringBuilder(" " + n.Label + " (" + n.Letter.TrimEnd('\\') + ")");
-					comboBox1.Items.Add(sb.ToString());
+					comboBox1.Items.Add(" " + n.Label + " (" + n.Letter.TrimEnd('\\') + ")");
 				}
 			}
 			
@@ -912,7 +908,6 @@ namespace main
 			{
 				MessageBox.Show(" Fatal Error: " + e.Error.Message);
 			}
-			startup();
 			startup();
 			if (e.Error == null && e.Cancelled == false)
 				label_status.Text = "Status: Done";
